@@ -47,6 +47,9 @@ namespace SpringEmbedders
         }
         private void GroupBoxDrop_SizeChanged(object sender, EventArgs e)
         {
+            // Auto-scaling for a font of another size resizes the box inside InitializeComponent,
+            // before there is any content.
+            if (mContent == null) return;
             OpenButton.Width=this.Width-14;
             Border.Width=this.Width;
             if (DropState)
