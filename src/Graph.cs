@@ -1057,7 +1057,7 @@ namespace SpringEmbedders
 
         private float getNodesize()
         {
-            return 128.0f*k;
+            return 128.0f*k*visual.NodeScale;
         }
 
         public Edge pickEdge()
@@ -1647,8 +1647,8 @@ namespace SpringEmbedders
                         string id = (p1 > 0) ? s.Substring(p1 + 3, s.IndexOf(';', p1) - 1 - p1 - 2) : "";
                         // The +9 and −2 skip the quote after CAPTION= and drop the closing quote.
                         string caption = (p2 > 0) ? s.Substring(p2 + 9, s.IndexOf(';', p2) - 2 - p2 - 8) : "";
-                        string x = (p3 > 0) ? s.Substring(p3 + 2, s.IndexOf(';', p3) - 1 - p3 - 2) : "";
-                        string y = (p4 > 0) ? s.Substring(p4 + 2, s.IndexOf(';', p4) - 1 - p4 - 2) : "";
+                        string x = (p3 > 0) ? s.Substring(p3 + 2, s.IndexOf(';', p3) - p3 - 2) : "";
+                        string y = (p4 > 0) ? s.Substring(p4 + 2, s.IndexOf(';', p4) - p4 - 2) : "";
 
                         Node n;
                         if (x.Length > 0 && y.Length > 0)
