@@ -1234,6 +1234,7 @@ namespace SpringEmbedders
             Vector2 scrpos = new Vector2(fx, fy);
             float[] smpos = {scrpos.X, scrpos.Y};
             mEffect.SetValue("mouseScreenPos", smpos);
+            mEffect.SetValue("viewportSize", new float[] { mDevice.Viewport.Width, mDevice.Viewport.Height });
 
             mEffect.SetValue("matVP", Matrix.Multiply(Matrix.Multiply(orientation, cam.View), cam.Proj));
 
