@@ -52,7 +52,7 @@ namespace SpringEmbedders.Microsoft.Win32
             if (handler != null && window != null)
             {
                 // lParam holds the client coordinates as two signed 16-bit values.
-                int lParam = m.LParam.ToInt32();
+                int lParam = (int)m.LParam.ToInt64();
                 Point p = window.PointToScreen(new Point((short)(lParam & 0xFFFF), (short)(lParam >> 16)));
                 handler(this, new MouseHookEventArgs(button, p.X, p.Y));
             }

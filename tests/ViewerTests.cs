@@ -218,13 +218,17 @@ namespace SpringEmbedders.Tests
             }
         }
 
-        [Fact]
-        public void InViewModeAClickedNodeIsPulledTowardTheCursorUntilTheNextRelease()
+        [Theory]
+        [InlineData(Graph.LayoutType.Euclidean, 0, 0)]
+        [InlineData(Graph.LayoutType.Spheric, 1.57f, 1.57f)]
+        [InlineData(Graph.LayoutType.Hyperbolic, 0, 0)]
+        public void InViewModeAClickedNodeIsPulledTowardTheCursorUntilTheNextRelease(Graph.LayoutType layout, float x, float y)
         {
             using (Viewer v = new Viewer())
             {
                 Choose(v, v.Graph.Simulation, "rdSingle");
-                Graph.Node n = new Graph.Node("", v.Graph, 0, 0);
+                v.Graph.Layout = layout;
+                Graph.Node n = new Graph.Node("", v.Graph, x, y);
                 v.Graph.addNode(n);
                 Point start = v.At(n), target = new Point(start.X + 150, start.Y);
                 v.Click(start);
