@@ -32,7 +32,6 @@ namespace Microsoft.DirectX
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.X - b.X, a.Y - b.Y); }
         public static Vector2 operator -(Vector2 a) { return new Vector2(-a.X, -a.Y); }
         public static Vector2 operator *(Vector2 a, float f) { return new Vector2(a.X * f, a.Y * f); }
-        public static Vector2 operator *(float f, Vector2 a) { return a * f; }
         public static bool operator ==(Vector2 a, Vector2 b) { return a.X == b.X && a.Y == b.Y; }
         public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
         public override bool Equals(object o) { return o is Vector2 && (Vector2)o == this; }
