@@ -34,14 +34,17 @@ namespace SpringEmbedders
 
         public void rbView_Click(object sender, EventArgs e)
         {
-            rbView.Checked = true;
-            if (ModeChanged != null)
-                ModeChanged(this, new EventArgs());
+            Choose(rbView);
         }
 
         public void rbEdit_Click(object sender, EventArgs e)
         {
-            rbEdit.Checked = true;
+            Choose(rbEdit);
+        }
+
+        private void Choose(RadioButton mode)
+        {
+            mode.Checked = true;
             if (ModeChanged != null)
                 ModeChanged(this, new EventArgs());
         }
