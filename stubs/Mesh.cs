@@ -1,6 +1,7 @@
 // Stand-in for Managed DirectX 9's Mesh (Microsoft.DirectX.Direct3D): a real triangle mesh in
 // memory with 16-bit indices, which draws nothing but answers ray intersections.
 using System;
+using System.Runtime.InteropServices;
 
 namespace Microsoft.DirectX.Direct3D
 {
@@ -88,20 +89,27 @@ namespace Microsoft.DirectX.Direct3D
             return best != float.MaxValue;
         }
 
-        public Array LockIndexBuffer(Type typeIndex, LockFlags flags, int[] ranks) { return Copy(indices, 2, typeIndex, ranks[0]); }
-        public Array LockVertexBuffer(Type typeVertex, LockFlags flags, int[] ranks) { return Copy(vertices, 12, typeVertex, ranks[0]); }
+        public Array LockIndexBuffer(Type typeIndex, LockFlags flags, int[] ranks) { return Copy(indices, typeIndex, ranks[0]); }
+        public Array LockVertexBuffer(Type typeVertex, LockFlags flags, int[] ranks) { return Copy(vertices, typeVertex, ranks[0]); }
         public void UnlockIndexBuffer() { }
         public void UnlockVertexBuffer() { }
 
         /// <summary>The buffer's bytes read back as count values of type.</summary>
-        private static Array Copy(Array buffer, int elementSize, Type type, int count)
+        private static Array Copy(Array buffer, Type type, int count)
         {
-            byte[] bytes = new byte[buffer.Length * elementSize];
-            new GraphicsStream(bytes, 0, bytes.Length).Write(buffer);
-            GraphicsStream stream = new GraphicsStream(bytes, 0, bytes.Length);
             Array result = Array.CreateInstance(type, count);
-            for (int i = 0; i < count; i++)
-                result.SetValue(stream.Read(type), i);
+            byte[] bytes = new byte[Math.Min(buffer.Length * Marshal.SizeOf(buffer.GetType().GetElementType()), count * Marshal.SizeOf(type))];
+            GCHandle from = GCHandle.Alloc(buffer, GCHandleType.Pinned), to = GCHandle.Alloc(result, GCHandleType.Pinned);
+            try
+            {
+                Marshal.Copy(from.AddrOfPinnedObject(), bytes, 0, bytes.Length);
+                Marshal.Copy(bytes, 0, to.AddrOfPinnedObject(), bytes.Length);
+            }
+            finally
+            {
+                from.Free();
+                to.Free();
+            }
             return result;
         }
     }
