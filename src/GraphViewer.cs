@@ -333,7 +333,7 @@ namespace SpringEmbedders
 				//get elapsed time in seconds
 				double elapsedSeconds = elapsed.TotalMilliseconds / 1000.0;
 
-				// pullnode is only set by a left click in VIEWMODE without GPU acceleration, and
+				// pullnode is only set by a left press in VIEWMODE without GPU acceleration, and
 				// any mouse release clears it. Dragging therefore lasts only while the button is
 				// held.
 				if (pullnode != null)
@@ -754,14 +754,6 @@ namespace SpringEmbedders
 						this.State = STATE.EDITMODE;
 					}
 				}
-				else if (this.State == STATE.VIEWMODE && !graph.Simulation.UseGPUAccceleration)
-				{
-					//set focus node if in viewmode
-					//get node under cursor
-					Graph.Node pos = graph.pickNode(this.pnRenderView.PointToClient(Cursor.Position), cam);
-					//set focus node
-					this.pullnode = pos;
-				}
 			}
 		}
 
@@ -821,6 +813,14 @@ namespace SpringEmbedders
 				this.selstart = new System.Drawing.Point(e.X, e.Y);
 				this.State = STATE.SEL;
 				Console.WriteLine("SEL");
+			}
+			else if (this.State == STATE.VIEWMODE && e.Button == MouseButtons.Left && graph != null && !graph.Simulation.UseGPUAccceleration)
+			{
+				//set focus node if in viewmode
+				//get node under cursor
+				Graph.Node pos = graph.pickNode(this.pnRenderView.PointToClient(Cursor.Position), cam);
+				//set focus node
+				this.pullnode = pos;
 			}
 			// Focus is needed so that PreviewKeyDown receives Delete and Space, and so the focus
 			// check in pnRenderView_MouseClick passes.

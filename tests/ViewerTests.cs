@@ -222,7 +222,7 @@ namespace SpringEmbedders.Tests
         [InlineData(Graph.LayoutType.Euclidean, 0, 0)]
         [InlineData(Graph.LayoutType.Spheric, 1.57f, 1.57f)]
         [InlineData(Graph.LayoutType.Hyperbolic, 0, 0)]
-        public void InViewModeAClickedNodeIsPulledTowardTheCursorUntilTheNextRelease(Graph.LayoutType layout, float x, float y)
+        public void InViewModeANodeIsPulledTowardTheCursorWhileTheButtonIsHeld(Graph.LayoutType layout, float x, float y)
         {
             using (Viewer v = new Viewer())
             {
@@ -231,11 +231,10 @@ namespace SpringEmbedders.Tests
                 Graph.Node n = new Graph.Node("", v.Graph, x, y);
                 v.Graph.addNode(n);
                 Point start = v.At(n), target = new Point(start.X + 150, start.Y);
-                v.Click(start);
+                v.Press(MouseButtons.Left, start);
                 v.MoveTo(target);
                 Assert.InRange(Distance(v.At(n), target), 0, 149);
-                v.Press(MouseButtons.Right, target);
-                v.Release(MouseButtons.Right, target);
+                v.Release(MouseButtons.Left, target);
                 Point released = v.At(n);
                 v.MoveTo(start);
                 Assert.Equal(released, v.At(n));
