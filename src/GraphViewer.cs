@@ -317,12 +317,14 @@ namespace SpringEmbedders
 			// null until Init3D succeeds.
 			if (device == null || bNoDraw) return;
 
+			bool inScene = false;
 			try
 			{
 				// set background
 				device.Clear(ClearFlags.Target | ClearFlags.ZBuffer, System.Drawing.Color.White, 1.0f, 0);
 				// start scene
 				device.BeginScene();
+				inScene = true;
 
 				//get current time
 				DateTime now = DateTime.Now;
@@ -403,12 +405,15 @@ namespace SpringEmbedders
 
 				// end scene
 				device.EndScene();
+				inScene = false;
 				device.Present();
 			}
 			catch (Exception e)
 			{
-				// Any failure during a frame is shown in a message box, and the next paint tries
-				// again.
+				// Any failure during a frame ends the scene it began and is shown in a message box,
+				// and the next paint tries again.
+				if (inScene)
+					device.EndScene();
 				MessageBox.Show(e.ToString());
 			}
 		}
