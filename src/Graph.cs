@@ -1068,7 +1068,7 @@ namespace SpringEmbedders
         /// <summary>
         /// Euclidean and spheric scrolling change the view matrix. Hyperbolic scrolling moves the
         /// Möbius center instead, with the multiplication by the identity leaving the orientation
-        /// unchanged. The center is pulled back to length 1 if it goes outside the disk.
+        /// unchanged. The center is pulled back to length 0.99 if it leaves the disk's inside.
         /// </summary>
         public void scroll(Vector2 d)
         {
@@ -1084,8 +1084,8 @@ namespace SpringEmbedders
                     break;
                 case LayoutType.Hyperbolic:
                     hyperbolicCenter += new Complex(d.X * 0.2f, d.Y * 0.2f);
-                    if (Complex.Abs(hyperbolicCenter) > 1.0)
-                        hyperbolicCenter *= ((float)1.0/Complex.Abs(hyperbolicCenter));
+                    if (Complex.Abs(hyperbolicCenter) > 0.99)
+                        hyperbolicCenter *= ((float)0.99/Complex.Abs(hyperbolicCenter));
                     break;
             }
             orientation = Matrix.Multiply(orientation, trans);

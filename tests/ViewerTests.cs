@@ -170,6 +170,17 @@ namespace SpringEmbedders.Tests
         }
 
         [Fact]
+        public void AFarRightDragKeepsTheHyperbolicNodesInsideTheDisk()
+        {
+            using (Viewer v = EditingViewer())
+            {
+                v.Graph.Layout = Graph.LayoutType.Hyperbolic;
+                v.Drag(MouseButtons.Right, new Point(50, Middle.Y), new Point(650, Middle.Y));
+                Assert.InRange(new Graph.Node("", v.Graph, 0, 0).toWorld().Length(), 0, 0.995f);
+            }
+        }
+
+        [Fact]
         public void TheWheelZooms()
         {
             using (Viewer v = EditingViewer())
