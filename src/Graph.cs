@@ -1164,8 +1164,8 @@ namespace SpringEmbedders
         }
 
         /// <summary>
-        /// Finds the texel by comparing it to the node's current Position and marks it
-        /// INVALID_NODE. This only matches when Position equals what the texture holds.
+        /// Finds the node's texel by its texIndex and marks it INVALID_NODE; the GPU may have moved
+        /// the node since its Position was last set.
         /// </summary>
         private void removeNodeFromTexture(Node n)
         {
@@ -1179,7 +1179,7 @@ namespace SpringEmbedders
                 for (int i = 0; i < 1024; i++)
                 {
                     t = (Vector2)data.Read(t.GetType());
-                    if (t == n.Position)
+                    if (i == n.texIndex)
                     {
                         data.Seek(i * Marshal.SizeOf(typeof(Vector2)), SeekOrigin.Begin);
                         data.Write(INVALID_NODE);
