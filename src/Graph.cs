@@ -511,6 +511,7 @@ namespace SpringEmbedders
                 catch (Exception d)
                 {
                     MessageBox.Show(d.ToString(), "Error creating rendertargets");
+                    return;
                 }
 
                 simulation.SupportGPUAcceleration = true;
