@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Microsoft.DirectX;
 using Microsoft.DirectX.Direct3D;
@@ -1633,13 +1634,14 @@ namespace SpringEmbedders
             selnodes.Clear();
             Hashtable ht = new Hashtable();
 
-            TextReader input = new StreamReader(fn);
+            TextReader input = new StringReader(File.ReadAllText(fn));
             string s;
             while ((s = input.ReadLine()) != null)
             {
                 if (!s.StartsWith(";"))
                 {
-                    s = s.Replace(" ", "");
+                    // Drops the spaces outside quotes, so a caption keeps its own.
+                    s = Regex.Replace(s, " (?=[^\"]*(\"[^\"]*\"[^\"]*)*$)", "");
                     if (s.StartsWith("NODE:"))
                     {
                         int p1 = s.IndexOf("ID=");
