@@ -61,6 +61,7 @@ namespace SpringEmbedders
                         // buffer grows it to 2400; the size stays grown after a device reset.
                         m_nSize <<= 1;
                     }
+                    m_pVB.Dispose();
                     Create();
                 }
                 // Discard hands back fresh memory so the GPU can keep reading data already

@@ -65,7 +65,9 @@ namespace SpringEmbedders
             m_RTRestore = m_Device.GetRenderTarget(0);
             m_DepthRestore = m_Device.DepthStencilSurface;
 
-            m_Device.SetRenderTarget(0, m_GPUSurface.GetSurfaceLevel(0));
+            Surface GPUTarget = m_GPUSurface.GetSurfaceLevel(0);
+            m_Device.SetRenderTarget(0, GPUTarget);
+            GPUTarget.Dispose();
             // Depth is detached while drawing here, so nothing drawn into this target is
             // depth-tested.
             m_Device.DepthStencilSurface = null;
@@ -75,6 +77,8 @@ namespace SpringEmbedders
         {
             m_Device.SetRenderTarget(0, m_RTRestore);
             m_Device.DepthStencilSurface = m_DepthRestore;
+            m_RTRestore.Dispose();
+            m_DepthRestore.Dispose();
 
             if (m_AutoUpdate)
                 UpdateOffscreenSurface();
@@ -88,6 +92,8 @@ namespace SpringEmbedders
             Surface GPUTarget = m_GPUSurface.GetSurfaceLevel(0);
             Surface OffscreenTarget = m_OffscreenSurface.GetSurfaceLevel(0);
             m_Device.UpdateSurface(OffscreenTarget, GPUTarget);
+            GPUTarget.Dispose();
+            OffscreenTarget.Dispose();
             if (m_AutoLock) Lock();
         }
 
@@ -99,6 +105,8 @@ namespace SpringEmbedders
             // Copies rendered GPU pixels into the system-memory texture so they become readable
             // through Lock.
             m_Device.GetRenderTargetData(GPUTarget, OffscreenTarget);
+            GPUTarget.Dispose();
+            OffscreenTarget.Dispose();
             if (m_AutoLock) Lock();
         }
 
@@ -145,13 +153,15 @@ namespace SpringEmbedders
         }
 
         /// <summary>
-        /// New textures are built at the new size; the old ones are replaced without being disposed
-        /// here.
+        /// The old textures are unlocked and disposed, and new ones are built at the new size.
         /// </summary>
         public void SetSize(int xl, int yl)
         {
             m_Xl = xl;
             m_Yl = yl;
+            if (m_Data != null) Unlock();
+            m_OffscreenSurface.Dispose();
+            m_GPUSurface.Dispose();
             CreateSurfaces();
         }
     };    

@@ -125,11 +125,13 @@ namespace Microsoft.DirectX.Direct3D
         public void Dispose() { }
     }
 
-    public class Surface
+    public class Surface : IDisposable
     {
         internal readonly byte[] Memory;
 
         internal Surface(byte[] memory) { Memory = memory; }
+
+        public void Dispose() { }
     }
 
     public class Texture : IDisposable
