@@ -21,11 +21,9 @@ namespace SpringEmbedders
             {
                 if (value!=OpenButton.Checked)
                 {
-                    // Setting Checked also runs OpenButton_CheckedChanged, which raises
-                    // DropStateChanged, so a real change fires the event twice.
+                    // Setting Checked runs OpenButton_CheckedChanged, which raises
+                    // DropStateChanged.
                     OpenButton.Checked=value;
-                    if (DropStateChanged != null)
-                        DropStateChanged(this,new EventArgs());
                 }
             }
             
