@@ -1166,8 +1166,8 @@ namespace SpringEmbedders
         }
 
         /// <summary>
-        /// Finds the node's texel by its texIndex and marks it INVALID_NODE; the GPU may have moved
-        /// the node since its Position was last set.
+        /// Marks the node's texel, found by its texIndex, INVALID_NODE; the GPU may have moved the
+        /// node since its Position was last set.
         /// </summary>
         private void removeNodeFromTexture(Node n)
         {
@@ -1176,18 +1176,11 @@ namespace SpringEmbedders
                 mNodesTexture[mCurrNodeTex].UpdateOffscreenSurface();
 
                 GraphicsStream data = mNodesTexture[mCurrNodeTex].GetLockedData();
-                Vector2 t = new Vector2();
-
-                for (int i = 0; i < 1024; i++)
+                if (n.texIndex >= 0)
                 {
-                    t = (Vector2)data.Read(t.GetType());
-                    if (i == n.texIndex)
-                    {
-                        data.Seek(i * Marshal.SizeOf(typeof(Vector2)), SeekOrigin.Begin);
-                        data.Write(INVALID_NODE);
-                        n.texIndex = -1;
-                        break;
-                    }
+                    data.Seek(n.texIndex * Marshal.SizeOf(typeof(Vector2)), SeekOrigin.Begin);
+                    data.Write(INVALID_NODE);
+                    n.texIndex = -1;
                 }
 
                 mNodesTexture[mCurrNodeTex].UpdateGPUSurface();
