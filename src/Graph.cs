@@ -67,7 +67,7 @@ namespace SpringEmbedders
                     lChange();
                     // The positions were just randomized on the CPU side, so the GPU texture has
                     // to be rebuilt to match them.
-                    if (simulation.UseGPUAccceleration) setupNodesTexture();
+                    if (simulation.UseGPUAcceleration) setupNodesTexture();
                 }
             }
         }
@@ -549,7 +549,7 @@ namespace SpringEmbedders
             if (infoviewer != null)
                 infoviewer.NodeCount = mNodes.Count;
             lChange();
-            if (Simulation.UseGPUAccceleration)
+            if (Simulation.UseGPUAcceleration)
                 addNodeToTexture(node);
 
         }
@@ -675,7 +675,7 @@ namespace SpringEmbedders
             mDevice.RenderState.ZBufferFunction = Compare.Less;
             mDevice.RenderState.ZBufferWriteEnable = true;
 
-            if (simulation.UseGPUAccceleration)
+            if (simulation.UseGPUAcceleration)
             {
                 drawNodesGPU();
                 return;
@@ -722,7 +722,7 @@ namespace SpringEmbedders
             mDevice.RenderState.ZBufferFunction = Compare.Less;
             mDevice.RenderState.ZBufferWriteEnable = true;
 
-            if (simulation.UseGPUAccceleration)
+            if (simulation.UseGPUAcceleration)
             {
                 drawEdgesGPU();
                 return;
@@ -804,7 +804,7 @@ namespace SpringEmbedders
             DateTime n = DateTime.Now;
             if (dt > simulation.MaxTimestep) dt = simulation.MaxTimestep;
 
-            if (simulation.UseGPUAccceleration)
+            if (simulation.UseGPUAcceleration)
             {
                 updateLayoutGPU(dt);
             }
@@ -977,7 +977,7 @@ namespace SpringEmbedders
         public Node pickNode(Point mauspos, Camera cam)
         {
             if (mNodes.Count == 0) return null;
-            if (simulation.UseGPUAccceleration) return pickNodeGPU(mauspos,cam);
+            if (simulation.UseGPUAcceleration) return pickNodeGPU(mauspos,cam);
             Vector2 scrPos = new Vector2(mauspos.X, mauspos.Y);
             Node p = null;
             float mindist = float.MaxValue;
@@ -1029,7 +1029,7 @@ namespace SpringEmbedders
                     mEdges.Remove(edge);
                 }
                 mNodes.Remove(n);
-                if (Simulation.UseGPUAccceleration)
+                if (Simulation.UseGPUAcceleration)
                     removeNodeFromTexture(n);
             }
             selnodes.Clear();
@@ -1493,7 +1493,7 @@ namespace SpringEmbedders
         /// </summary>
         private void simulation_OnGPUAccelUseChange(object sender, EventArgs e)
         {
-            if (simulation.UseGPUAccceleration)
+            if (simulation.UseGPUAcceleration)
                 setupNodesTexture();
             else
                 retrieveNodePositions();
@@ -1573,7 +1573,7 @@ namespace SpringEmbedders
             infoviewer.EdgeCount = mEdges.Count;
             infoviewer.NodeCount = mNodes.Count;
             infoviewer.Tension = 0;
-            if (simulation.UseGPUAccceleration)
+            if (simulation.UseGPUAcceleration)
                 setupNodesTexture();
 
         }

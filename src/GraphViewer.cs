@@ -819,7 +819,7 @@ namespace SpringEmbedders
 				this.State = STATE.SEL;
 				Console.WriteLine("SEL");
 			}
-			else if (this.State == STATE.VIEWMODE && e.Button == MouseButtons.Left && graph != null && !graph.Simulation.UseGPUAccceleration)
+			else if (this.State == STATE.VIEWMODE && e.Button == MouseButtons.Left && graph != null && !graph.Simulation.UseGPUAcceleration)
 			{
 				//set focus node if in viewmode
 				//get node under cursor

@@ -25,7 +25,7 @@ namespace SpringEmbedders
             get { return rdRealtime.Checked; }
         }
 
-        public bool UseGPUAccceleration
+        public bool UseGPUAcceleration
         {
             // Reports false while the checkbox is disabled, even if it is ticked. The designer
             // starts it disabled, so this stays false until SupportGPUAcceleration is set to true.
@@ -81,7 +81,7 @@ namespace SpringEmbedders
         private void ckGPUAccel_CheckedChanged(object sender, EventArgs e)
         {
             // Raised on every change to the box, including changes made through the
-            // UseGPUAccceleration setter.
+            // UseGPUAcceleration setter.
             if (onGPUAccelUseChange != null)
                 onGPUAccelUseChange(this, new EventArgs());
         }
