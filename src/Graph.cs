@@ -227,7 +227,7 @@ namespace SpringEmbedders
                         if (z < 0)
                             z = (float)(Math.PI + Math.PI + z);
 
-                        Vector2 tmp = new Vector2((float)(z), (float)Math.Acos(Math.Max(Math.Min(pos.Y, 1.0f), -1.0f)));
+                        Vector2 tmp = new Vector2(z, (float)Math.Acos(Math.Max(Math.Min(pos.Y, 1.0f), -1.0f)));
 
                         if (tmp.Y > Math.PI)
                         {
@@ -328,7 +328,7 @@ namespace SpringEmbedders
                         Complex z = new Complex(p.X, p.Y);
                         Complex jt = new Complex(-t.X, -t.Y);
                         Complex t3 = jt;
-                        float t2abs = (float)Complex.Abs(jt);
+                        float t2abs = Complex.Abs(jt);
                         if (t2abs != 0)
                             t3 = jt * (1.0f / t2abs) * (float)Math.Abs((1.0 - Math.Exp(t2abs)) / (1.0 + Math.Exp(t2abs)));
                         t3 = (-t3 - z) / (-(Complex.Conj(z) * t3) - new Complex(1, 0));
@@ -634,7 +634,7 @@ namespace SpringEmbedders
                         float fak;
                         for (int i = 0; i <= 64; i++)
                         {
-                            fak = ((float)i) / (64.0f) * (float)Math.PI * 2;
+                            fak = i / 64.0f * (float)Math.PI * 2;
                             layoutMem.Write(new Vector3((float)Math.Cos(fak), (float)Math.Sin(fak), -0.1f));
                         }
                         mDynVB.Unlock();
@@ -737,18 +737,18 @@ namespace SpringEmbedders
                 dividers = 1;
             GraphicsStream lineMem = mDynVB.Lock(mEdges.Count * dividers * 2 * (Marshal.SizeOf(typeof(Vector2)) + 4));
 
-            foreach (Edge n in mEdges)
+            foreach (Edge e in mEdges)
             {
                 for (int i = 0; i < dividers; i++)
                 {
                     lineMem.Write(
                         Node.invWorld(
-                        n.n1.toWorld() + (n.n2.toWorld() - n.n1.toWorld()) * (((float)(i)) / (float)dividers),
+                        e.n1.toWorld() + (e.n2.toWorld() - e.n1.toWorld()) * ((float)i / dividers),
                         this));
                     lineMem.Write(visual.EdgeColor.ToArgb());
                     lineMem.Write(
                         Node.invWorld(
-                        n.n1.toWorld() + (n.n2.toWorld() - n.n1.toWorld()) * (((float)(i + 1)) / (float)dividers),
+                        e.n1.toWorld() + (e.n2.toWorld() - e.n1.toWorld()) * ((float)(i + 1) / dividers),
                         this));
                     lineMem.Write(visual.EdgeColor.ToArgb());
                 }
@@ -1087,7 +1087,7 @@ namespace SpringEmbedders
                 case LayoutType.Hyperbolic:
                     hyperbolicCenter += new Complex(d.X * 0.2f, d.Y * 0.2f);
                     if (Complex.Abs(hyperbolicCenter) > 0.99)
-                        hyperbolicCenter *= ((float)0.99/Complex.Abs(hyperbolicCenter));
+                        hyperbolicCenter *= (0.99f/Complex.Abs(hyperbolicCenter));
                     break;
             }
             orientation = Matrix.Multiply(orientation, trans);
@@ -1226,8 +1226,7 @@ namespace SpringEmbedders
         {
             float fx = ((float)mauspos.X * 2) / mDevice.Viewport.Width - 1;
             float fy = 1 - (float)mauspos.Y * 2 / mDevice.Viewport.Height;
-            Vector2 scrpos = new Vector2(fx, fy);
-            float[] smpos = {scrpos.X, scrpos.Y};
+            float[] smpos = {fx, fy};
             mEffect.SetValue("mouseScreenPos", smpos);
             mEffect.SetValue("viewportSize", new float[] { mDevice.Viewport.Width, mDevice.Viewport.Height });
 
@@ -1283,7 +1282,7 @@ namespace SpringEmbedders
                 mEffect.Technique = "PickNearest" + layout.ToString() + "Second";
                 mEffect.SetValue("pickIntermediate", mPickedIntermediate.GetGPUSurface());
                 indices = mDynVB.Lock(4);
-                indices.Write((float)0);
+                indices.Write(0.0f);
                 mDynVB.Unlock();
                 mDynVB.SetVBStream(4, 0);
                 mDevice.RenderState.PointSpriteEnable = false;
@@ -1316,7 +1315,7 @@ namespace SpringEmbedders
 
             // we must search for a node which has the same index fbest
             
-            if ((float)fbest >= 0)
+            if (fbest >= 0)
             {
                 foreach (Node n in mNodes)
                 {
@@ -1324,10 +1323,9 @@ namespace SpringEmbedders
                     // radius here has no extra 3 pixels, unlike the CPU picker.
                     if (n.texIndex == fbest)
                     {
-                        float mindist = (float)fbestt;
                         float minz = projectNode(n, cam).Z;
                         float actRadius = getNodesize() / 2.0f / (cam.Position.Z - minz);
-                        return (mindist < actRadius) ? n : null;
+                        return (fbestt < actRadius) ? n : null;
                     }
                 }
             }
@@ -1537,11 +1535,11 @@ namespace SpringEmbedders
         private void drawEdgesGPU()
         {
             GraphicsStream lineMem = mDynVB.Lock(mEdges.Count * 2 * 8);
-            foreach (Edge n in mEdges)
+            foreach (Edge e in mEdges)
             {
-                lineMem.Write((float)n.n1.texIndex);
+                lineMem.Write((float)e.n1.texIndex);
                 lineMem.Write(visual.EdgeColor.ToArgb());
-                lineMem.Write((float)n.n2.texIndex);
+                lineMem.Write((float)e.n2.texIndex);
                 lineMem.Write(visual.EdgeColor.ToArgb());
             }
             mDynVB.Unlock();
