@@ -131,6 +131,7 @@ namespace SpringEmbedders
                     return new Vector3(0.0f, 0.0f, -1.0f);
                 else if (p.Y == Math.PI)
                     return new Vector3(0.0f, 0.0f, 1.0f);
+                else
                     return Vector3.Normalize(new Vector3((float)Math.Cos(p.X) * (float)Math.Cos(p.Y), -(float)Math.Sin(p.Y), (float)Math.Sin(p.X) * (float)Math.Cos(p.Y)));
             }
 
