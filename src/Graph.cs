@@ -15,7 +15,7 @@ namespace SpringEmbedders
     public class Graph
     {
         /// <summary>
-        /// This must be a power of 2, as the line above notes. 32x32 texels gives the 1024 node
+        /// This must be a power of 2, as the note beside it says. 32x32 texels gives the 1024 node
         /// slots that the loops and addNode's limit assume.
         /// </summary>
         private const int mNodesTexSize = 32; // must be a power of 2! 
