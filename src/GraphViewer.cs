@@ -27,7 +27,7 @@ namespace SpringEmbedders
 		/// <summary>
 		/// current state of the mouse action
 		/// </summary>
-		enum STATE : int
+		enum STATE
 		{
 			/// <summary>
 			/// EDITMODE is idle editing, SCROLL is a right-drag pan, SEL is a box drag, CANCREATE
@@ -53,7 +53,7 @@ namespace SpringEmbedders
 		}
 
 
-		private System.ComponentModel.IContainer components;
+		private System.ComponentModel.IContainer components = null;
 		private System.Windows.Forms.MenuStrip menuStrip1;
 		private System.Windows.Forms.ToolStripMenuItem fileToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem exitToolStripMenuItem;
@@ -200,7 +200,7 @@ namespace SpringEmbedders
 			if (this.State == STATE.SCROLL)
 			{
 				//create vector2 of mouse position
-				Vector2 actmouspos = new Vector2((float)e.X, (float)e.Y);
+				Vector2 actmouspos = new Vector2(e.X, e.Y);
 				//tell graph to scoll with difference between actual mouspos and last mouspos
 				graph.scroll(actmouspos - mauspos);
 				//set last mouspos to actual mouspos
@@ -280,7 +280,7 @@ namespace SpringEmbedders
 				vdSel = new VertexDeclaration(this.device, VertexElements);
 
 				// create font
-				font = font = new global::Microsoft.DirectX.Direct3D.Font(device,
+				font = new global::Microsoft.DirectX.Direct3D.Font(device,
 					20,
 					0,
 					FontWeight.Normal,
@@ -556,13 +556,10 @@ namespace SpringEmbedders
 			// startnode in pnRenderView_MouseClick.
 			Vector3 nodecoords = graph.projectNode(this.startnode, cam);
 
-			Vector4 A = new Vector4(nodecoords.X, nodecoords.Y, 0.0f, 1f);
-			Vector4 B = new Vector4(cur.X, cur.Y, 0.0f, 1f);
-
 			VertexBuffer vSel = new VertexBuffer(this.device, System.Runtime.InteropServices.Marshal.SizeOf(typeof(Vector4)) * 2, Usage.Dynamic | Usage.WriteOnly, VertexFormats.None, Pool.Default);
 			GraphicsStream vStream = vSel.Lock(0, 0, LockFlags.Discard);
-			vStream.Write(A);
-			vStream.Write(B);
+			vStream.Write(new Vector4(nodecoords.X, nodecoords.Y, 0.0f, 1f));
+			vStream.Write(new Vector4(cur.X, cur.Y, 0.0f, 1f));
 			vSel.Unlock();
 
 			this.graph.FX.Technique = "ProjColor";
@@ -704,9 +701,9 @@ namespace SpringEmbedders
 					if (this.pnRenderView.Focused)
 					{
 						//get node under mouse cursor
-						Graph.Node pos = graph.pickNode(this.pnRenderView.PointToClient(Cursor.Position), cam);
+						Graph.Node node = graph.pickNode(this.pnRenderView.PointToClient(Cursor.Position), cam);
 
-						if (pos == null)
+						if (node == null)
 						{
 							//if mouse is not on a node
 							if (this.State == STATE.CANCREATE)
@@ -729,11 +726,11 @@ namespace SpringEmbedders
 						if (this.startnode != null)
 						{
 							//if startnode already set, set edge between them
-							if (this.startnode != pos)
+							if (this.startnode != node)
 							{
 								// Clicking the start node again ends edge creation without adding
 								// a self-loop.
-								this.graph.addEdge(new Graph.Edge(this.startnode, pos));
+								this.graph.addEdge(new Graph.Edge(this.startnode, node));
 								Console.WriteLine("addedge");
 							}
 							//remove startnode
@@ -745,7 +742,7 @@ namespace SpringEmbedders
 							//if first node is selected, set edge creating mode and set startnode
 							this.State = STATE.CREATEEDGE;
 							Console.WriteLine("CREATEEDGE");
-							this.startnode = pos;
+							this.startnode = node;
 							// The return keeps CREATEEDGE and startnode, so the next click picks
 							// the edge's end node.
 							return;
@@ -768,11 +765,11 @@ namespace SpringEmbedders
 			{
 				//if edge creation state
 				//get node under cursor
-				Graph.Node pos = graph.pickNode(this.pnRenderView.PointToClient(Cursor.Position), cam);
-				if (pos != null)
+				Graph.Node node = graph.pickNode(this.pnRenderView.PointToClient(Cursor.Position), cam);
+				if (node != null)
 				{
 					//if cursor is over a node show dialog to edit node and set state to EDITMODE
-					this.mNodeDlg.SetNode(pos);
+					this.mNodeDlg.SetNode(node);
 					this.mNodeDlg.ShowDialog();
 					// Editing a node from a double-click cancels any edge being created.
 					this.State = STATE.EDITMODE;
@@ -823,9 +820,7 @@ namespace SpringEmbedders
 			{
 				//set focus node if in viewmode
 				//get node under cursor
-				Graph.Node pos = graph.pickNode(this.pnRenderView.PointToClient(Cursor.Position), cam);
-				//set focus node
-				this.pullnode = pos;
+				this.pullnode = graph.pickNode(this.pnRenderView.PointToClient(Cursor.Position), cam);
 			}
 			// Focus is needed so that PreviewKeyDown receives Delete and Space, and so the focus
 			// check in pnRenderView_MouseClick passes.
