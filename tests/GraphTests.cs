@@ -8,7 +8,7 @@ using Xunit;
 namespace SpringEmbedders.Tests
 {
     /// <summary>
-    /// The rules under the jobs: the graph file, the geometries, the forces and the effect file,
+    /// The rules under what a user does: the graph file, the geometries, the forces and the effect file,
     /// on the Graph that the main window makes.
     /// </summary>
     public class GraphTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace SpringEmbedders.Tests
 {
     /// <summary>
-    /// The jobs as a user does them in the main window.
+    /// What a user does in the main window, done as a user does it.
     /// </summary>
     public class ViewerTests
     {
